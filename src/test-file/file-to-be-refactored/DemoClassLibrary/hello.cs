@@ -1,0 +1,23 @@
+using System;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Tcp;
+using System.Runtime.Remoting.Channels.Ipc;
+
+namespace AppDomainDemo
+{
+  public partial class hello : MarshalByRefObject
+  {
+    public hello()
+    {
+      ad = null;
+      ad = System.AppDomain.CurrentDomain;
+      System.Console.Write("\n  Constructing hello in AppDomain {0}", ad.FriendlyName);
+    }
+    public virtual void say()
+    {
+      System.Console.Write("\n  Hello CSE681 - Software Modeling & Analysis");
+      System.Console.Write("\n  Speaking from AppDomain {0}", ad.FriendlyName);
+    }
+  }
+}
