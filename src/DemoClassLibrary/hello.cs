@@ -6,8 +6,10 @@ using System.Runtime.Remoting.Channels.Ipc;
 
 namespace AppDomainDemo
 {
-  public partial class hello : MarshalByRefObject
+  public partial class hello : MarshalByRefObject, IHello
   {
+    AppDomain ad = null;
+
     public hello()
     {
       ad = null;
