@@ -12,14 +12,13 @@ namespace AppDomainDemo
 
     public hello()
     {
-      ad = null;
-      ad = System.AppDomain.CurrentDomain;
-      System.Console.Write("\n  Constructing hello in AppDomain {0}", ad.FriendlyName);
+      ad = AppDomain.CurrentDomain;
+      Console.Write("\n  Constructing hello in AppDomain {0}", ad.FriendlyName);
     }
     public virtual void say()
     {
-      System.Console.Write("\n  Hello CSE681 - Software Modeling & Analysis");
-      System.Console.Write("\n  Speaking from AppDomain {0}", ad.FriendlyName);
+      Console.Write("\n  Hello CSE681 - Software Modeling & Analysis");
+      Console.Write("\n  Speaking from AppDomain {0}", ad.FriendlyName);
     }
   }
 }
