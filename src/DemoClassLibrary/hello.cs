@@ -6,7 +6,7 @@ using System.Runtime.Remoting.Channels.Ipc;
 
 namespace AppDomainDemo
 {
-  public partial class hello : MarshalByRefObject, IHello
+  public class hello : MarshalByRefObject, IHello
   {
     AppDomain ad = null;
 
